@@ -147,9 +147,7 @@ public class ChariScript : MonoBehaviour
 	public virtual void Reset()
 	{
 		Quaternion newRotation = Quaternion.identity;
-		// Copies only the y component of the quaternion into identity, not a yaw angle, so the
-		// heading kept can differ from the original.
-		newRotation.y = transform.rotation.y;
+		newRotation = Quaternion.Euler(new Vector3(0, transform.rotation.eulerAngles.y, 0));
 		transform.rotation = newRotation;
 		rigidbody.velocity = Vector3.zero;
 		rigidbody.angularVelocity = Vector3.zero;
