@@ -22,10 +22,8 @@ public class GUIScript : MonoBehaviour
 		p = GameObject.FindWithTag("Player").transform.position;
 		GUI.Box(new Rect(0, 0, 110, 130), "Unknown City");
 		GUI.DrawTexture(new Rect(10, 30, 90, 90), map, ScaleMode.ScaleToFit, true, 0);
-		// Abs folds negative coordinates onto positive ones, so x = -300 and x = 300 both give 45
-		// pixels.
-		float xPosition = Mathf.Abs(p.x) / 600 * 90;
-		float yPosition = Mathf.Abs(p.z) / 600 * 90;
+		float xPosition = (p.x + 300) / 600 * 90;
+		float yPosition = (p.z + 300) / 600 * 90;
 		// Screen y grows downward, so the z position is subtracted from the map's bottom edge.
 		GUI.DrawTexture(new Rect(xPosition + 10, 120 - yPosition, 3, 3), dot, ScaleMode.ScaleToFit, true, 0);
 	}
