@@ -146,8 +146,7 @@ public class ChariScript : MonoBehaviour
 	/// </summary>
 	public virtual void Reset()
 	{
-		Quaternion newRotation = Quaternion.identity;
-		newRotation = Quaternion.Euler(new Vector3(0, transform.rotation.eulerAngles.y, 0));
+		Quaternion newRotation = Quaternion.Euler(new Vector3(0, transform.rotation.eulerAngles.y, 0));
 		transform.rotation = newRotation;
 		rigidbody.velocity = Vector3.zero;
 		rigidbody.angularVelocity = Vector3.zero;
