@@ -10,10 +10,11 @@ public class ZombieTests
 	public void ThirtyZombiesSpawnAroundZeroAtTheSpawnsHeightAndAreLogged()
 	{
 		string[] log = Scene.Run("").Split('\n');
-		Assert.Equal(30, Zombies.Length);
+		ZombieScript[] zombies = Zombies;
+		Assert.Equal(30, zombies.Length);
 		for(int i = 0; i < 30; i++)
 		{
-			Vector3 p = Zombies[i].transform.position;
+			Vector3 p = zombies[i].transform.position;
 			Assert.Equal($"{p.x}, 5, {p.z}", log[i]);
 			Assert.True(p.y == 5 && new Vector3(p.x, 0, p.z).magnitude <= 100);
 		}
