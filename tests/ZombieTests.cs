@@ -25,11 +25,12 @@ public class ZombieTests
 	{
 		Scene.Run("");
 		string[] skins = { "Textures/zombie_tex", "Textures/zombie_tex_01", "Textures/zombie_tex_02" };
-		Assert.All(Zombies, z => Assert.Contains(z.transform.Find("zombie").Find("Armature").Find("Master").renderer.material.mainTexture.name, skins));
-		Zombies[0].hitWithChainsaw(99);
-		Zombies[0].transform.position = new Vector3(0, 50, 0);
+		Assert.All(Zombies, zombie => Assert.Contains(zombie.transform.Find("zombie").Find("Armature").Find("Master").renderer.material.mainTexture.name, skins));
+		ZombieScript z = Zombies[0];
+		z.hitWithChainsaw(99);
+		z.transform.position = new Vector3(0, 50, 0);
 		Scene.Frame("");
-		Assert.Equal(50, Zombies[0].transform.position.y);
+		Assert.Equal(50, z.transform.position.y);
 	}
 
 	[Fact]
