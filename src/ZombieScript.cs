@@ -78,19 +78,19 @@ public class ZombieScript : MonoBehaviour
 			{
 				speedWave = 0;
 			}
-			float calSpeedWave = 0.017453292F * speedWave;
+			float calSpeedWave = Mathf.Deg2Rad * speedWave;
 			rigidbody.AddRelativeForce(Vector3.forward * Mathf.Abs(Mathf.Sin(calSpeedWave)) * speed);
 			angleWave += 1;
 			if(!(angleWave <= 360))
 			{
 				angleWave = 0;
 			}
-			calSpeedWave = 0.017453292F * angleWave;
+			calSpeedWave = Mathf.Deg2Rad * angleWave;
 			Vector3 lookDirection = transform.forward;
 			// Atan2(x, z) gives a yaw in degrees measured from +z, so target and facing angles can
 			// be compared.
-			float targetAngle = Mathf.Atan2(playerPos.x, playerPos.z) * 57.29578F;
-			float lookAngle = Mathf.Atan2(lookDirection.x, lookDirection.z) * 57.29578F;
+			float targetAngle = Mathf.Atan2(playerPos.x, playerPos.z) * Mathf.Rad2Deg;
+			float lookAngle = Mathf.Atan2(lookDirection.x, lookDirection.z) * Mathf.Rad2Deg;
 			// Signed difference in -180..180; the torque is set against it to turn toward the
 			// player.
 			float angleMoveInterval = Mathf.DeltaAngle(targetAngle, lookAngle);

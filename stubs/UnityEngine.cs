@@ -66,6 +66,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 1 / Deg2Rad;
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Sin(float f) => MathF.Sin(f);
 		public static float Cos(float f) => MathF.Cos(f);
