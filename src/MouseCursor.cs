@@ -10,13 +10,13 @@ public class MouseCursor : MonoBehaviour
 	public virtual void DidLockCursor()
 	{
 		Debug.Log(("Locking cursor"));
-		((Behaviour)(guiTexture)).enabled = false;
+		guiTexture.enabled = false;
 	}
 	
 	public virtual void DidUnlockCursor()
 	{
 		Debug.Log(("Unlocking cursor"));
-		((Behaviour)(guiTexture)).enabled = true;
+		guiTexture.enabled = true;
 	}
 	
 	public virtual void OnMouseDown()
