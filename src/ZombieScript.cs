@@ -33,7 +33,7 @@ public class ZombieScript : MonoBehaviour
 		skins.Push(Resources.Load(("Textures/zombie_tex_02")));
 		// Scaling by length - 0.001 keeps Random.value = 1 from giving index 3 on a three-item list.
 		int index = Mathf.FloorToInt(UnityEngine.Random.value * (skins.length - 0.001F));
-		transform.Find("zombie").transform.Find("Armature").transform.Find("Master").renderer.material.mainTexture = (Boo.Lang.Runtime.RuntimeServices.Coerce(skins[index],typeof(Texture)) as Texture);
+		transform.Find("zombie").transform.Find("Armature").transform.Find("Master").renderer.material.mainTexture = (RuntimeServices.Coerce(skins[index],typeof(Texture)) as Texture);
 	}
 	
 	public virtual void Update()
