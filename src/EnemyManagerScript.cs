@@ -12,7 +12,7 @@ public class EnemyManagerScript : MonoBehaviour
 	{
 		// Spawns 30 zombies once at start, scattered within a 100-unit circle around world x/z
 		// zero; only spawn's height is used.
-		for(int i = 0; i < 30; i = checked(i + 1))
+		for(int i = 0; i < 30; i++)
 		{
 			Vector2 pos = UnityEngine.Random.insideUnitCircle * 100;
 			Instantiate(zombie, new Vector3(pos.x, spawn.position.y, pos.y), Quaternion.identity);
