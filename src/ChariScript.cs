@@ -58,13 +58,13 @@ public class ChariScript : MonoBehaviour
 		// Steering limit shrinks with speed: steeringMax at rest, zero at half of maxVelocity.
 		// With the defaults, speed 25 gives 40 - 25/50*40 = 20, and any speed from 37.5 up is held
 		// at steeringMin.
-		float i = steeringMax - car_speed / (maxVelocity / 2) * steeringMax;
-		if(i < steeringMin)
+		float steerLimit = steeringMax - car_speed / (maxVelocity / 2) * steeringMax;
+		if(steerLimit < steeringMin)
 		{
-			i = steeringMin;
+			steerLimit = steeringMin;
 		}
-		// Horizontal axis in -1..1 scales the limit, so steer lies within plus or minus i.
-		float steer = Input.GetAxis(("Horizontal")) * i;
+		// Horizontal axis in -1..1 scales the limit, so steer lies within plus or minus steerLimit.
+		float steer = Input.GetAxis(("Horizontal")) * steerLimit;
 		((WheelCollider)transform.Find("FrontWheelCollider").GetComponent(typeof(WheelCollider))).steerAngle = steer;
 		// Constant downward force added on top of Unity gravity; scaling it changes grip and how
 		// easily the bike tips.
