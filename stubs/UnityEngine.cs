@@ -40,8 +40,8 @@ namespace UnityEngine
 		N.Quaternion q => new N.Quaternion(x, y, z, w);
 		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 		// The engine turns about z, then x, then y, as yaw-pitch-roll does.
-		public static Quaternion Euler(Vector3 e) => new Quaternion(N.Quaternion.CreateFromYawPitchRoll(e.y * Rad, e.x * Rad, e.z * Rad));
-		public static Quaternion AngleAxis(float angle, Vector3 axis) => new Quaternion(N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(new N.Vector3(axis.x, axis.y, axis.z)), angle * Rad));
+		public static Quaternion Euler(Vector3 e) => new Quaternion(N.Quaternion.CreateFromYawPitchRoll(e.y * Mathf.Deg2Rad, e.x * Mathf.Deg2Rad, e.z * Mathf.Deg2Rad));
+		public static Quaternion AngleAxis(float angle, Vector3 axis) => new Quaternion(N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(new N.Vector3(axis.x, axis.y, axis.z)), angle * Mathf.Deg2Rad));
 		public static Quaternion Inverse(Quaternion r) => new Quaternion(N.Quaternion.Inverse(r.q));
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.q * b.q);
 		public static Vector3 operator *(Quaternion r, Vector3 v)
@@ -51,8 +51,7 @@ namespace UnityEngine
 		}
 		// Read back in the same order (rotation matrix = Ry * Rx * Rz), each angle in 0..360.
 		public Vector3 eulerAngles => new Vector3(Deg(MathF.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))), Deg(MathF.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y))), Deg(MathF.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
-		const float Rad = MathF.PI / 180;
-		static float Deg(float radians) => (radians / Rad % 360 + 360) % 360;
+		static float Deg(float radians) => (radians / Mathf.Deg2Rad % 360 + 360) % 360;
 	}
 
 	public struct Rect
